@@ -99,7 +99,7 @@ public static class Program
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int i = 0;
-		int frames = 1;
+		int frames;
 		if (words.Length > 0 && int.TryParse(words[0], out frames))
 		{
 			i = 1;

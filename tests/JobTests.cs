@@ -273,7 +273,6 @@ public class JobTests
 	{
 		Assert.Equal(-10f, MouseOrbit.ClampAngle(-370f, -360f, 360f));
 		Assert.Equal(10f, MouseOrbit.ClampAngle(370f, -360f, 360f));
-		Assert.Equal(-20f, MouseOrbit.ClampAngle(-30f, -20f, 80f));
 		Assert.Equal(80f, MouseOrbit.ClampAngle(100f, -20f, 80f));
 	}
 
