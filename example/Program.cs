@@ -8,6 +8,8 @@ using UnityEngine;
 
 public static class Program
 {
+	private static readonly string[] Corners = new string[] { "FL", "FR", "RL", "RR" };
+
 	public static void Main()
 	{
 		Build();
@@ -74,7 +76,7 @@ public static class Program
 		car.AddComponent<AudioSource>();
 		GameObject smoke = new GameObject("Smoke");
 		smoke.AddComponent<DestroyTimerScript>();
-		foreach (string corner in new string[] { "FL", "FR", "RL", "RR" })
+		foreach (string corner in Corners)
 		{
 			Transform holder = Child(car.transform, corner, new Vector3(corner[1] == 'L' ? -0.8f : 0.8f, 0.4f, corner[0] == 'F' ? 1.3f : -1.3f));
 			Child(holder, corner + "Wheel", new Vector3(0f, 0f, 0f));
@@ -149,7 +151,7 @@ public static class Program
 					break;
 				case "rpm":
 					float rpm = Number(words[++i]);
-					foreach (string corner in new string[] { "FL", "FR", "RL", "RR" })
+					foreach (string corner in Corners)
 					{
 						Wheel(car, corner).rpm = rpm;
 					}
@@ -199,7 +201,7 @@ public static class Program
 		{
 			Car car = player.GetComponent<Car>();
 			shown.Add(string.Format(CultureInfo.InvariantCulture, "car {0}: speed {1} gear {2} rpm {3:F0} power {4:F1} angle {5:F2} gas {6} brake {7} handbrake {8} reverse {9} tc {10} pitch {11:F3}", player.name, car.Speed, car.Gear, car.CurrentRPM, car.EnginePower, car.Angle, car.GasBool, car.BrakeBool, car.HandBrakeBool, car.R, car.TC, player.GetComponent<AudioSource>().pitch));
-			foreach (string corner in new string[] { "FL", "FR", "RL", "RR" })
+			foreach (string corner in Corners)
 			{
 				WheelCollider wheel = Wheel(player, corner);
 				Transform mesh = player.transform.Find(corner + "/" + corner + "Wheel");
