@@ -53,16 +53,16 @@ public class Camera1 : MonoBehaviour
 			base.transform.position = car.position;
 			base.transform.position -= quaternion * Vector3.forward * distance;
 			Vector3 vector = base.transform.position;
-			float num3 = vector.y = y2;
-			Vector3 vector2 = base.transform.position = vector;
+			vector.y = y2;
+			base.transform.position = vector;
 			base.transform.LookAt(car);
 			rotationVector.y = car.eulerAngles.y;
 			// Roll eases 10% per step toward four times the negated steer angle; 10 degrees of
 			// steer gives -40 degrees of roll.
 			float num4 = Mathf.Lerp(base.transform.eulerAngles.z, (0f - FL.steerAngle) * 4f, 0.1f);
 			Vector3 vector3 = base.transform.eulerAngles;
-			float num5 = vector3.z = num4;
-			Vector3 vector4 = base.transform.eulerAngles = vector3;
+			vector3.z = num4;
+			base.transform.eulerAngles = vector3;
 		}
 	}
 

@@ -89,8 +89,8 @@ public class Car : MonoBehaviour
 		// Lowering the center of mass below the default makes the body less prone to rolling over.
 		float num = -0.1f;
 		Vector3 vector = base.rigidbody.centerOfMass;
-		float num2 = vector.y = num;
-		Vector3 vector2 = base.rigidbody.centerOfMass = vector;
+		vector.y = num;
+		base.rigidbody.centerOfMass = vector;
 		// Requires children FL, FR, RL, RR, each holding a wheel mesh "<name>Wheel" and a
 		// WheelCollider named like its parent.
 		FLTrans = base.transform.Find("FL/FLWheel").transform;
@@ -111,20 +111,20 @@ public class Car : MonoBehaviour
 		// Pedals are anchored to the right screen edge: gas 100 px in, brake 230 px in.
 		int x = Screen.width - 100;
 		Rect pixelInset = Gas.pixelInset;
-		float num3 = pixelInset.x = x;
-		Rect rect = Gas.pixelInset = pixelInset;
+		pixelInset.x = x;
+		Gas.pixelInset = pixelInset;
 		int x2 = Screen.width - 230;
 		Rect pixelInset2 = Brake.pixelInset;
-		float num4 = pixelInset2.x = x2;
-		Rect rect2 = Brake.pixelInset = pixelInset2;
+		pixelInset2.x = x2;
+		Brake.pixelInset = pixelInset2;
 		float num5 = 5.6f;
 		Rect pixelInset3 = Brake.pixelInset;
-		float num6 = pixelInset3.y = num5;
-		Rect rect3 = Brake.pixelInset = pixelInset3;
+		pixelInset3.y = num5;
+		Brake.pixelInset = pixelInset3;
 		int num7 = -73;
 		Rect pixelInset4 = HandBrake.pixelInset;
-		float num8 = pixelInset4.x = num7;
-		Rect rect4 = HandBrake.pixelInset = pixelInset4;
+		pixelInset4.x = num7;
+		HandBrake.pixelInset = pixelInset4;
 	}
 
 	public virtual void FixedUpdate()
@@ -138,46 +138,38 @@ public class Car : MonoBehaviour
 			HandBrake = GameObject.Find("HandBrake").guiTexture;
 			int x = Screen.width - 100;
 			Rect pixelInset = Gas.pixelInset;
-			Rect pixelInset2 = pixelInset;
-			float num = pixelInset2.x = x;
-			Rect rect = Gas.pixelInset = pixelInset2;
+			pixelInset.x = x;
+			Gas.pixelInset = pixelInset;
 			int x2 = Screen.width - 230;
 			Rect pixelInset3 = Brake.pixelInset;
-			Rect pixelInset4 = pixelInset3;
-			float num2 = pixelInset4.x = x2;
-			Rect rect2 = Brake.pixelInset = pixelInset4;
+			pixelInset3.x = x2;
+			Brake.pixelInset = pixelInset3;
 			float num3 = 5.6f;
 			Rect pixelInset5 = Brake.pixelInset;
-			Rect pixelInset6 = pixelInset5;
-			float num4 = pixelInset6.y = num3;
-			Rect rect3 = Brake.pixelInset = pixelInset6;
+			pixelInset5.y = num3;
+			Brake.pixelInset = pixelInset5;
 			int num5 = -73;
 			Rect pixelInset7 = HandBrake.pixelInset;
-			Rect pixelInset8 = pixelInset7;
-			float num6 = pixelInset8.x = num5;
-			Rect rect4 = HandBrake.pixelInset = pixelInset8;
+			pixelInset7.x = num5;
+			HandBrake.pixelInset = pixelInset7;
 		}
 		// Left and right wheels get opposite Z rotations so the camber is mirrored.
 		float z = FrontCamber;
 		Vector3 localEulerAngles = FLCamber.localEulerAngles;
-		Vector3 vector = localEulerAngles;
-		float num7 = vector.z = z;
-		Vector3 euler = FLCamber.localEulerAngles = vector;
+		localEulerAngles.z = z;
+		FLCamber.localEulerAngles = localEulerAngles;
 		float z2 = 0f - FrontCamber;
 		Vector3 localEulerAngles2 = FRCamber.localEulerAngles;
-		Vector3 vector2 = localEulerAngles2;
-		float num8 = vector2.z = z2;
-		Vector3 euler2 = FRCamber.localEulerAngles = vector2;
+		localEulerAngles2.z = z2;
+		FRCamber.localEulerAngles = localEulerAngles2;
 		float z3 = RearCamber;
 		Vector3 localEulerAngles3 = RLCamber.localEulerAngles;
-		Vector3 vector3 = localEulerAngles3;
-		float num9 = vector3.z = z3;
-		Vector3 euler3 = RLCamber.localEulerAngles = vector3;
+		localEulerAngles3.z = z3;
+		RLCamber.localEulerAngles = localEulerAngles3;
 		float z4 = 0f - RearCamber;
 		Vector3 localEulerAngles4 = RRCamber.localEulerAngles;
-		Vector3 vector4 = localEulerAngles4;
-		float num10 = vector4.z = z4;
-		Vector3 euler4 = RRCamber.localEulerAngles = vector4;
+		localEulerAngles4.z = z4;
+		RRCamber.localEulerAngles = localEulerAngles4;
 		// Speed shown in the menu as "km/h" is velocity times 4; 25 m/s displays 100.
 		Speed = (int)(base.rigidbody.velocity.magnitude * 4f);
 		if (!((double)CurrentRPM >= 900.0))
@@ -302,49 +294,47 @@ public class Car : MonoBehaviour
 		// rotation.
 		float num11 = FL.steerAngle - FLTrans.localEulerAngles.z;
 		Vector3 localEulerAngles5 = FLTrans.localEulerAngles;
-		Vector3 vector5 = localEulerAngles5;
-		float num12 = vector5.y = num11;
-		Vector3 euler5 = FLTrans.localEulerAngles = vector5;
+		localEulerAngles5.y = num11;
+		FLTrans.localEulerAngles = localEulerAngles5;
 		float num13 = FR.steerAngle - FRTrans.localEulerAngles.z;
 		Vector3 localEulerAngles6 = FRTrans.localEulerAngles;
-		Vector3 vector6 = localEulerAngles6;
-		float num14 = vector6.y = num13;
-		Vector3 euler6 = FRTrans.localEulerAngles = vector6;
+		localEulerAngles6.y = num13;
+		FRTrans.localEulerAngles = localEulerAngles6;
 		WheelPosition();
 		// Forward grip falls as engine power grows; at power 500 stiffness is 0.05.
 		float stiffness = 0.1f - EnginePower / 10000f;
 		WheelFrictionCurve forwardFriction = FL.forwardFriction;
-		float num15 = forwardFriction.stiffness = stiffness;
-		WheelFrictionCurve wheelFrictionCurve = FL.forwardFriction = forwardFriction;
+		forwardFriction.stiffness = stiffness;
+		FL.forwardFriction = forwardFriction;
 		float stiffness2 = 0.1f - EnginePower / 10000f;
 		WheelFrictionCurve forwardFriction2 = FR.forwardFriction;
-		float num16 = forwardFriction2.stiffness = stiffness2;
-		WheelFrictionCurve wheelFrictionCurve2 = FR.forwardFriction = forwardFriction2;
+		forwardFriction2.stiffness = stiffness2;
+		FR.forwardFriction = forwardFriction2;
 		float stiffness3 = 0.1f - EnginePower / 10000f;
 		WheelFrictionCurve forwardFriction3 = RL.forwardFriction;
-		float num17 = forwardFriction3.stiffness = stiffness3;
-		WheelFrictionCurve wheelFrictionCurve3 = RL.forwardFriction = forwardFriction3;
+		forwardFriction3.stiffness = stiffness3;
+		RL.forwardFriction = forwardFriction3;
 		float stiffness4 = 0.1f - EnginePower / 10000f;
 		WheelFrictionCurve forwardFriction4 = RR.forwardFriction;
-		float num18 = forwardFriction4.stiffness = stiffness4;
-		WheelFrictionCurve wheelFrictionCurve4 = RR.forwardFriction = forwardFriction4;
+		forwardFriction4.stiffness = stiffness4;
+		RR.forwardFriction = forwardFriction4;
 		// Side grip falls with speed and with forward slip; at 6 m/s and no slip it is 0.07/3.
 		float stiffness5 = 0.07f / (1f + base.rigidbody.velocity.magnitude / 3f) / (1f + ((Wheel)FL.GetComponent(typeof(Wheel))).ForwardSlipValue * (FWDratio * 2f * (1f - TC)));
 		WheelFrictionCurve sidewaysFriction = FL.sidewaysFriction;
-		float num19 = sidewaysFriction.stiffness = stiffness5;
-		WheelFrictionCurve wheelFrictionCurve5 = FL.sidewaysFriction = sidewaysFriction;
+		sidewaysFriction.stiffness = stiffness5;
+		FL.sidewaysFriction = sidewaysFriction;
 		float stiffness6 = 0.07f / (1f + base.rigidbody.velocity.magnitude / 3f) / (1f + ((Wheel)FR.GetComponent(typeof(Wheel))).ForwardSlipValue * (FWDratio * 2f * (1f - TC)));
 		WheelFrictionCurve sidewaysFriction2 = FR.sidewaysFriction;
-		float num20 = sidewaysFriction2.stiffness = stiffness6;
-		WheelFrictionCurve wheelFrictionCurve6 = FR.sidewaysFriction = sidewaysFriction2;
+		sidewaysFriction2.stiffness = stiffness6;
+		FR.sidewaysFriction = sidewaysFriction2;
 		float stiffness7 = 0.07f / (1f + base.rigidbody.velocity.magnitude / 3f) / (1f + ((Wheel)RL.GetComponent(typeof(Wheel))).ForwardSlipValue * (RWDratio * 2f * (1f - TC)));
 		WheelFrictionCurve sidewaysFriction3 = RL.sidewaysFriction;
-		float num21 = sidewaysFriction3.stiffness = stiffness7;
-		WheelFrictionCurve wheelFrictionCurve7 = RL.sidewaysFriction = sidewaysFriction3;
+		sidewaysFriction3.stiffness = stiffness7;
+		RL.sidewaysFriction = sidewaysFriction3;
 		float stiffness8 = 0.07f / (1f + base.rigidbody.velocity.magnitude / 3f) / (1f + ((Wheel)RR.GetComponent(typeof(Wheel))).ForwardSlipValue * (RWDratio * 2f * (1f - TC)));
 		WheelFrictionCurve sidewaysFriction4 = RR.sidewaysFriction;
-		float num22 = sidewaysFriction4.stiffness = stiffness8;
-		WheelFrictionCurve wheelFrictionCurve8 = RR.sidewaysFriction = sidewaysFriction4;
+		sidewaysFriction4.stiffness = stiffness8;
+		RR.sidewaysFriction = sidewaysFriction4;
 	}
 
 	/// <summary>
