@@ -172,7 +172,7 @@ public class Car : MonoBehaviour
 		RRCamber.localEulerAngles = localEulerAngles4;
 		// Speed shown in the menu as "km/h" is velocity times 4; 25 m/s displays 100.
 		Speed = (int)(base.rigidbody.velocity.magnitude * 4f);
-		if (!((double)CurrentRPM >= 900.0))
+		if (!(CurrentRPM >= 900f))
 		{
 			CurrentRPM = 900f;
 		}
@@ -181,11 +181,11 @@ public class Car : MonoBehaviour
 		CurrentRPM = Mathf.Abs((RL.rpm + RR.rpm) / 2f / (float)Gears[Gear] / 4f * MaxRPM);
 		// Shifts up within 500 of MaxRPM and down under half of MaxRPM; with 9000 that is above
 		// 8500 and below 4500. Gear index 0 is never reached by downshifting.
-		if (!((double)CurrentRPM <= (double)MaxRPM - 500.0) && Gear < Gears.Length - 1)
+		if (!(CurrentRPM <= MaxRPM - 500f) && Gear < Gears.Length - 1)
 		{
 			Gear++;
 		}
-		if (!((double)CurrentRPM >= (double)MaxRPM / 2.0) && Gear > 1)
+		if (!(CurrentRPM >= MaxRPM / 2f) && Gear > 1)
 		{
 			Gear--;
 		}
@@ -199,13 +199,13 @@ public class Car : MonoBehaviour
 		// Tilt sets the target angle at three times SteerLock per unit of acceleration, eased by
 		// SteerSpeed each step, then clamped to plus or minus SteerLock.
 		Angle = Mathf.Lerp(Angle, Input.acceleration.x * (float)SteerLock * 3f, SteerSpeed);
-		if (!((double)Mathf.Abs(Angle) < (double)SteerLock))
+		if (!(Mathf.Abs(Angle) < SteerLock))
 		{
-			if (!((double)Angle <= 0.0))
+			if (!(Angle <= 0f))
 			{
 				Angle = SteerLock;
 			}
-			if (!((double)Angle >= 0.0))
+			if (!(Angle >= 0f))
 			{
 				Angle = -SteerLock;
 			}
@@ -213,7 +213,7 @@ public class Car : MonoBehaviour
 		FL.steerAngle = Angle;
 		FR.steerAngle = Angle;
 		// At or above MaxRPM no drive torque is applied and only the drag braking remains.
-		if (!((double)CurrentRPM >= (double)MaxRPM))
+		if (!(CurrentRPM >= MaxRPM))
 		{
 			if (Input.GetKey(KeyCode.W) || GasBool)
 			{
@@ -251,7 +251,7 @@ public class Car : MonoBehaviour
 		if (Input.GetKey(KeyCode.S) || BrakeBool)
 		{
 			// Below 0.5 m/s braking switches to reverse; R stays set until gas is pressed again.
-			if (!((double)base.rigidbody.velocity.magnitude >= 0.5))
+			if (!(base.rigidbody.velocity.magnitude >= 0.5f))
 			{
 				R = true;
 			}

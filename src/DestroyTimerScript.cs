@@ -16,7 +16,7 @@ public class DestroyTimerScript : MonoBehaviour
 	{
 		timer += Time.deltaTime;
 		// Destroys the object once the elapsed time reaches destroyAfter seconds.
-		if (!((double)destroyAfter > (double)timer))
+		if (!(destroyAfter > timer))
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
