@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -65,7 +64,7 @@ public class CarSpawnMenu : MonoBehaviour
 	{
 		if (Car != null)
 		{
-			GUI.Box(new Rect(230f, 15f, 70f, 20f), RuntimeServices.op_Addition(Car.GetComponent<Car>().Speed.ToString(), " km/h"));
+			GUI.Box(new Rect(230f, 15f, 70f, 20f), Car.GetComponent<Car>().Speed.ToString() + " km/h");
 			if (TC)
 			{
 				if (GUI.Button(new Rect(Screen.width - 150, 50f, 140f, 20f), "Traction Control ON"))
@@ -100,10 +99,10 @@ public class CarSpawnMenu : MonoBehaviour
 			SteerLock = GUI.HorizontalSlider(new Rect(220f, 140f, 260f, 20f), SteerLock, 30f, 60f);
 			GUI.Box(new Rect(120f, 170f, 90f, 20f), "Front Camber");
 			// Camber is shown with a minus sign though the slider holds a positive value.
-			GUI.Box(new Rect(500f, 170f, 70f, 20f), RuntimeServices.op_Addition("-", FrontCamber.ToString("F1")));
+			GUI.Box(new Rect(500f, 170f, 70f, 20f), "-" + FrontCamber.ToString("F1"));
 			FrontCamber = GUI.HorizontalSlider(new Rect(220f, 175f, 260f, 20f), FrontCamber, 0f, 15f);
 			GUI.Box(new Rect(120f, 200f, 90f, 20f), "Rear Camber");
-			GUI.Box(new Rect(500f, 200f, 70f, 20f), RuntimeServices.op_Addition("-", RearCamber.ToString("F1")));
+			GUI.Box(new Rect(500f, 200f, 70f, 20f), "-" + RearCamber.ToString("F1"));
 			RearCamber = GUI.HorizontalSlider(new Rect(220f, 205f, 260f, 20f), RearCamber, 0f, 15f);
 		}
 		if (Menu)
