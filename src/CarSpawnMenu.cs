@@ -110,7 +110,7 @@ public class CarSpawnMenu : MonoBehaviour
 			// Buttons run from 1 so rows start 50 px down; index i-1 selects the car.
 			for (int i = 1; i < Cars.Length + 1; i++)
 			{
-				if (!GUI.Button(new Rect(10f, 50 * i, 100f, 30f), Cars[i - 1].name.ToString()))
+				if (!GUI.Button(new Rect(10f, 50 * i, 100f, 30f), Cars[i - 1].name))
 				{
 					continue;
 				}

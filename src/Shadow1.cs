@@ -13,7 +13,7 @@ public class Shadow1 : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         // Needs one object tagged Player present at start, or this throws.
-        Car = global::UnityEngine.GameObject.FindGameObjectWithTag("Player").transform;
+        Car = UnityEngine.GameObject.FindGameObjectWithTag("Player").transform;
     }
 
     public virtual void Update()
