@@ -41,28 +41,28 @@ public class Camera1 : MonoBehaviour
 		{
 			// Yaw target is the car heading saved at the end of the previous step, so the camera
 			// trails by one step.
-			float num = rotationVector.y;
-			float num2 = car.position.y + height;
-			float y = base.transform.eulerAngles.y;
-			float y2 = base.transform.position.y;
-			y = Mathf.LerpAngle(y, num, rotationDamping * Time.deltaTime);
-			y2 = Mathf.Lerp(y2, num2, heightDamping * Time.deltaTime);
-			Quaternion quaternion = Quaternion.Euler(0f, y, 0f);
+			float wantedYaw = rotationVector.y;
+			float wantedHeight = car.position.y + height;
+			float currentYaw = base.transform.eulerAngles.y;
+			float currentHeight = base.transform.position.y;
+			currentYaw = Mathf.LerpAngle(currentYaw, wantedYaw, rotationDamping * Time.deltaTime);
+			currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+			Quaternion quaternion = Quaternion.Euler(0f, currentYaw, 0f);
 			// The camera is placed behind the car along the damped yaw, then only its height is
 			// replaced by the damped height.
 			base.transform.position = car.position;
 			base.transform.position -= quaternion * Vector3.forward * distance;
-			Vector3 vector = base.transform.position;
-			vector.y = y2;
-			base.transform.position = vector;
+			Vector3 position = base.transform.position;
+			position.y = currentHeight;
+			base.transform.position = position;
 			base.transform.LookAt(car);
 			rotationVector.y = car.eulerAngles.y;
 			// Roll eases 10% per step toward four times the negated steer angle; 10 degrees of
 			// steer gives -40 degrees of roll.
-			float num4 = Mathf.Lerp(base.transform.eulerAngles.z, (0f - FL.steerAngle) * 4f, 0.1f);
-			Vector3 vector3 = base.transform.eulerAngles;
-			vector3.z = num4;
-			base.transform.eulerAngles = vector3;
+			float roll = Mathf.Lerp(base.transform.eulerAngles.z, (0f - FL.steerAngle) * 4f, 0.1f);
+			Vector3 eulerAngles = base.transform.eulerAngles;
+			eulerAngles.z = roll;
+			base.transform.eulerAngles = eulerAngles;
 		}
 	}
 

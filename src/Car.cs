@@ -87,10 +87,10 @@ public class Car : MonoBehaviour
 	public virtual void Start()
 	{
 		// Lowering the center of mass below the default makes the body less prone to rolling over.
-		float num = -0.1f;
-		Vector3 vector = base.rigidbody.centerOfMass;
-		vector.y = num;
-		base.rigidbody.centerOfMass = vector;
+		float centerOfMassY = -0.1f;
+		Vector3 centerOfMass = base.rigidbody.centerOfMass;
+		centerOfMass.y = centerOfMassY;
+		base.rigidbody.centerOfMass = centerOfMass;
 		// Requires children FL, FR, RL, RR, each holding a wheel mesh "<name>Wheel" and a
 		// WheelCollider named like its parent.
 		FLTrans = base.transform.Find("FL/FLWheel").transform;
@@ -109,21 +109,21 @@ public class Car : MonoBehaviour
 		Brake = GameObject.Find("Brake").guiTexture;
 		HandBrake = GameObject.Find("HandBrake").guiTexture;
 		// Pedals are anchored to the right screen edge: gas 100 px in, brake 230 px in.
-		int x = Screen.width - 100;
+		int gasX = Screen.width - 100;
 		Rect pixelInset = Gas.pixelInset;
-		pixelInset.x = x;
+		pixelInset.x = gasX;
 		Gas.pixelInset = pixelInset;
-		int x2 = Screen.width - 230;
+		int brakeX = Screen.width - 230;
 		Rect pixelInset2 = Brake.pixelInset;
-		pixelInset2.x = x2;
+		pixelInset2.x = brakeX;
 		Brake.pixelInset = pixelInset2;
-		float num5 = 5.6f;
+		float brakeY = 5.6f;
 		Rect pixelInset3 = Brake.pixelInset;
-		pixelInset3.y = num5;
+		pixelInset3.y = brakeY;
 		Brake.pixelInset = pixelInset3;
-		int num7 = -73;
+		int handBrakeX = -73;
 		Rect pixelInset4 = HandBrake.pixelInset;
-		pixelInset4.x = num7;
+		pixelInset4.x = handBrakeX;
 		HandBrake.pixelInset = pixelInset4;
 	}
 
@@ -136,22 +136,22 @@ public class Car : MonoBehaviour
 			Gas = GameObject.Find("Gas").guiTexture;
 			Brake = GameObject.Find("Brake").guiTexture;
 			HandBrake = GameObject.Find("HandBrake").guiTexture;
-			int x = Screen.width - 100;
+			int gasX = Screen.width - 100;
 			Rect pixelInset = Gas.pixelInset;
-			pixelInset.x = x;
+			pixelInset.x = gasX;
 			Gas.pixelInset = pixelInset;
-			int x2 = Screen.width - 230;
+			int brakeX = Screen.width - 230;
+			Rect pixelInset2 = Brake.pixelInset;
+			pixelInset2.x = brakeX;
+			Brake.pixelInset = pixelInset2;
+			float brakeY = 5.6f;
 			Rect pixelInset3 = Brake.pixelInset;
-			pixelInset3.x = x2;
+			pixelInset3.y = brakeY;
 			Brake.pixelInset = pixelInset3;
-			float num3 = 5.6f;
-			Rect pixelInset5 = Brake.pixelInset;
-			pixelInset5.y = num3;
-			Brake.pixelInset = pixelInset5;
-			int num5 = -73;
-			Rect pixelInset7 = HandBrake.pixelInset;
-			pixelInset7.x = num5;
-			HandBrake.pixelInset = pixelInset7;
+			int handBrakeX = -73;
+			Rect pixelInset4 = HandBrake.pixelInset;
+			pixelInset4.x = handBrakeX;
+			HandBrake.pixelInset = pixelInset4;
 		}
 		// Left and right wheels get opposite Z rotations so the camber is mirrored.
 		float z = FrontCamber;
@@ -292,13 +292,13 @@ public class Car : MonoBehaviour
 		RRTrans.Rotate(RR.rpm / 60f * 360f * Time.deltaTime, 0f, 0f);
 		// Front wheel meshes take the steer angle as their Y rotation, corrected by their own Z
 		// rotation.
-		float num11 = FL.steerAngle - FLTrans.localEulerAngles.z;
+		float yaw = FL.steerAngle - FLTrans.localEulerAngles.z;
 		Vector3 localEulerAngles5 = FLTrans.localEulerAngles;
-		localEulerAngles5.y = num11;
+		localEulerAngles5.y = yaw;
 		FLTrans.localEulerAngles = localEulerAngles5;
-		float num13 = FR.steerAngle - FRTrans.localEulerAngles.z;
+		float yaw2 = FR.steerAngle - FRTrans.localEulerAngles.z;
 		Vector3 localEulerAngles6 = FRTrans.localEulerAngles;
-		localEulerAngles6.y = num13;
+		localEulerAngles6.y = yaw2;
 		FRTrans.localEulerAngles = localEulerAngles6;
 		WheelPosition();
 		// Forward grip falls as engine power grows; at power 500 stiffness is 0.05.
@@ -384,8 +384,8 @@ public class Car : MonoBehaviour
 		// there are no touches.
 		Touch[] touches = Input.touches;
 		int i = 0;
-		int num;
-		for (num = touches.Length; i < num; i++)
+		int count;
+		for (count = touches.Length; i < count; i++)
 		{
 			if (touches[i].phase == TouchPhase.Stationary && Gas.HitTest(touches[i].position))
 			{
@@ -398,8 +398,8 @@ public class Car : MonoBehaviour
 		}
 		Touch[] touches2 = Input.touches;
 		int j = 0;
-		int num2;
-		for (num2 = touches2.Length; j < num2; j++)
+		int count2;
+		for (count2 = touches2.Length; j < count2; j++)
 		{
 			if (touches2[j].phase == TouchPhase.Stationary && Brake.HitTest(touches2[j].position))
 			{
@@ -412,7 +412,7 @@ public class Car : MonoBehaviour
 		}
 		Touch[] touches3 = Input.touches;
 		int k = 0;
-		for (int num3 = touches3.Length; k < num3; k++)
+		for (int count3 = touches3.Length; k < count3; k++)
 		{
 			if (touches3[k].phase == TouchPhase.Stationary && HandBrake.HitTest(touches3[k].position))
 			{
